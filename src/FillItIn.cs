@@ -185,6 +185,7 @@ namespace FillItIn
 
 		private void FillItIn_Load(object sender, System.EventArgs e)
 		{
+			this.Bounds = Screen.PrimaryScreen.Bounds;
 			OnlyOne();	
 
 			m_Green = randomGenerator.Next(2, 220);
