@@ -312,11 +312,12 @@ namespace FillItIn
 			{
 				strMessage += "Left player keys = \n  A W D S\n";
 				strMessage += "Top player keys = \n  O P [ 0\n";
-				strMessage += "Left player keys = \n  N M , J\n";
+				strMessage += "Bottom player keys = \n  N M , J\n";
 			}
 			strMessage += "Escape - bails out\n";
 			strMessage += "F12 - About Box\n";
 			MessageBox.Show(strMessage,"Fill It In Help");
+			Focus();
 			tmrFillTimer.Enabled = true;
 		}
 
@@ -333,6 +334,7 @@ namespace FillItIn
 			strMessage += "\nLike Paste it in your email and send me a note.\nor log on to your pay pal account and paste it in the\nSend money to field - help me buy a Gallon of Gas.";
 			Clipboard.SetText("jordan.hale@mail.example");
 			MessageBox.Show(strMessage,"Fill It In - About");			
+			Focus();
 			tmrFillTimer.Enabled = true;
 		}
 
@@ -352,6 +354,7 @@ namespace FillItIn
 				HSName hsDialog = new HSName();
 				hsDialog.bJustLooking = true;
 				hsDialog.ShowDialog();
+				Focus();
 				tmrFillTimer.Enabled = true;
 				return;
 			}
@@ -367,6 +370,7 @@ namespace FillItIn
 // Continue
 			if(e.KeyCode==Keys.F10)
 			{
+				tmrFillTimer.Enabled = true;
 				return;
 			}
 
@@ -991,6 +995,7 @@ namespace FillItIn
 					PlayerLeft.p_nLKP = 'L';
 					break;
 			}
+			Focus();
 		}
 
 		private void ResetScoreBox()
@@ -1136,6 +1141,7 @@ namespace FillItIn
 					PlayerBot.p_nLKP = 'U';
 					break;
 			}
+			Focus();
 		}
 
 
