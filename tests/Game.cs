@@ -106,6 +106,30 @@ namespace FillItIn
 			Call("OnKeyDown", new KeyEventArgs(k));
 		}
 
+		public void Tick()
+		{
+			Call("tmrFillTimer_Tick", null, EventArgs.Empty);
+		}
+
+// Marks the board from x1,y1 to x2,y2 as a trail would
+		public void Mark(int x1, int y1, int x2, int y2)
+		{
+			int[,] anHit = Hit;
+			for(int x=Math.Max(x1, 0);x<=x2 && x<anHit.GetLength(0);x++)
+			{
+				for(int y=Math.Max(y1, 0);y<=y2 && y<anHit.GetLength(1);y++)
+				{
+					anHit[x,y] = 1;
+				}
+			}
+		}
+
+// Marks the board all round a trail, so that its next step runs into it
+		public void Block(CPlayer Player)
+		{
+			Mark(Player.p_nX-8, Player.p_nY-8, Player.p_nX+(int)Get("m_nSize")+8, Player.p_nY+(int)Get("m_nSize")+8);
+		}
+
 		private void AnswerBoxes(object sender, EventArgs e)
 		{
 			foreach(Form f in new ArrayList(Application.OpenForms))
