@@ -1649,6 +1649,7 @@ namespace FillItIn
 				try
 				{
 					CoordinatesHit[NewX, nStop]= 1;
+					CoordinatesHit[NewX+1, nStop]= 1;
 				}
 				catch{}
 			}
