@@ -292,6 +292,7 @@ namespace FillItIn
 		{
 			using(Game g = new Game(11, FullTable))
 			{
+				g.Answer("Cool, Continue?", "No");
 				g.Start("btnTwo");
 				g.Call("InitArray");
 				g.Call("OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 100, 100, 0));
@@ -304,13 +305,21 @@ namespace FillItIn
 				Assert.Equal(0, g.Hit[300, 500]);
 				g.Call("OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, 600, 600, 0));
 				Assert.Equal(1, g.Hit[603, 600]);
+// A trail steps two pixels: it runs into the straight line and the dot whichever column it steps on
 				int nSize = (int)g.Get("m_nSize");
+				CPlayer Left = g.Player("PlayerLeft");
+				Left.p_nX = 300 - nSize - 1;
+				Left.p_nY = 250;
+				Left.p_nLKP = 'R';
 				CPlayer Right = g.Player("PlayerRight");
+				Right.p_nLKP = ' ';
+				g.Tick();
+				Assert.True(Left.p_bPlayerStop);
 				Right.p_nX = 600 - nSize - 2;
 				Right.p_nY = 600 - nSize/2;
 				Right.p_nLKP = 'R';
 				g.Tick();
-				Assert.True(Right.p_bPlayerStop);
+				Assert.StartsWith("Cool, Continue?|Right Player Won", g.Box("Cool, Continue?"));
 			}
 		}
 
