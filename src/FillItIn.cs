@@ -60,6 +60,11 @@ namespace FillItIn
 			base.Dispose( disposing );
 		}
 
+// Mono repaints the whole form here when a box opens over it or closes, wiping the trails; Windows does not
+		protected override void OnEnabledChanged(System.EventArgs e)
+		{
+		}
+
 		#region Windows Form Designer generated code
 		/// <summary>
 		/// Summary description for Designer support - do not modify
