@@ -337,6 +337,10 @@ namespace FillItIn
 					Assert.True(g.Hit[0, y]==1 && g.Hit[nWidth-1, y]==1);
 				}
 				Assert.True(g.Hit[nWidth/2, 0]==1 && g.Hit[nWidth/2, nHeight-1]==1);
+// The red frame is on the screen once the box has closed
+				Bitmap bmpEdge = new Bitmap(1, 1);
+				Graphics.FromImage(bmpEdge).CopyFromScreen(1, nHeight/2, 0, 0, new Size(1, 1));
+				Assert.Equal(Color.Red.ToArgb(), bmpEdge.GetPixel(0, 0).ToArgb());
 				CPlayer Right = g.Player("PlayerRight");
 				Right.p_nX = nWidth - (int)g.Get("m_nSize") - 1;
 				Right.p_nY = nHeight/2;
