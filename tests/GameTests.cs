@@ -98,6 +98,7 @@ namespace FillItIn
 				Assert.Equal(1, g.Get("m_nLevel"));
 				Assert.Equal(0, Player.p_nTotalScore);
 				Assert.True(g.TimerOn);
+				Assert.True(g.Form.Focused);
 			}
 		}
 
@@ -113,6 +114,7 @@ namespace FillItIn
 				g.Key(Keys.F4);
 				Assert.Equal("Fill It In - High Scores||False", g.Box("Fill It In - High Scores"));
 				Assert.True(g.TimerOn);
+				Assert.True(g.Form.Focused);
 				Assert.Equal("900 Ann\n500 Bob\n100 Cy\n", File.ReadAllText("FII.ini"));
 				CPlayer Player = g.Player("PlayerRight");
 				Player.p_nTotalScore = 599;
@@ -228,6 +230,7 @@ namespace FillItIn
 				g.Key(Keys.F12);
 				Assert.EndsWith("|False", g.Box("Fill It In - About"));
 				Assert.True(g.TimerOn);
+				Assert.True(g.Form.Focused);
 				Assert.Equal("jordan.hale@mail.example", Clipboard.GetText());
 			}
 		}
