@@ -53,9 +53,15 @@ namespace FillItIn
 				TextBox txtWinner = (TextBox)g.Get("txt" + sWinner + "Score");
 				Assert.StartsWith(sWinner + " # wins 1 Total ", txtWinner.Text);
 				Assert.Equal(Color.Blue, txtWinner.BackColor);
+// Yes played a second round, whose end asked again
 				g.Pump(null, 60000);
 				Assert.True(g.Form.IsDisposed);
-				Assert.Equal(sBox, g.Boxes[g.Boxes.Count-1]);
+				int nAsked = 0;
+				foreach(string sSeen in g.Boxes)
+				{
+					if(sSeen.StartsWith("Cool, Continue?|")) nAsked++;
+				}
+				Assert.Equal(2, nAsked);
 			}
 		}
 
