@@ -150,10 +150,10 @@ namespace FillItIn
 // A full table asks only for a new best, which pushes the last line out
 				File.WriteAllText("FII.ini", FullTable);
 				g.Call("ShowHighScore");
-				g.Player("PlayerRight").p_nTotalScore = 8999;
+				CPlayer Player = g.Player("PlayerRight");
+				Player.p_nTotalScore = 8999;
 				g.Call("SaveHighScore");
 				Assert.Equal(nBoxes, g.Boxes.Count);
-				CPlayer Player = g.Player("PlayerRight");
 				Player.p_nTotalScore = 9999;
 				g.Block(Player);
 				g.Tick();
