@@ -914,6 +914,7 @@ namespace FillItIn
 			int rndm = randomGenerator.Next(0,4 );
 			m_nSize -= (10*rndm);
 			m_nSize-=m_nLevel;
+			if(m_nSize<2) m_nSize = 2;
 			tmrFillTimer.Interval = randomGenerator.Next(5,10 );
 			m_bUseBorder = false;
 			int nRand = randomGenerator.Next(1,6);

@@ -96,6 +96,9 @@ namespace FillItIn
 				Assert.False(Computer.p_bPlayerStop);
 				g.Key(Keys.F1);
 				Assert.Equal(3, g.Get("m_nLevel"));
+// Later levels shrink the block, but never below the two pixels a trail steps
+				while((int)g.Get("m_nLevel")<60) g.Key(Keys.F1);
+				Assert.Equal(2, g.Get("m_nSize"));
 // The player stops first: the computer won, Yes starts again at level 1
 				g.Block(Player);
 				g.Tick();
