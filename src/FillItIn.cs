@@ -155,7 +155,7 @@ namespace FillItIn
 			this.MouseUp += new System.Windows.Forms.MouseEventHandler(this.FillItIn_MouseUp);
 			this.MouseMove += new System.Windows.Forms.MouseEventHandler(this.FillItIn_MouseMove);
 			this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.FillItIn_KeyDown);
-			this.MouseDown += new System.Windows.Forms.MouseEventHandler(this.F_MouseDown);
+			this.MouseDown += new System.Windows.Forms.MouseEventHandler(this.FillItIn_MouseDown);
 			this.Load += new System.EventHandler(this.FillItIn_Load);
 			this.ResumeLayout(false);
 			this.PerformLayout();
@@ -1537,7 +1537,7 @@ namespace FillItIn
 			if(PlayerLeft.p_bComp==false && PlayerTop.p_bComp==false) DrawRectLeft(Player);
 		}
 
-		private void F_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
+		private void FillItIn_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
 			if(e.Button==MouseButtons.Right)
 			{
