@@ -1176,7 +1176,7 @@ namespace FillItIn
 		private void SaveHighScore()
 		{
 			if(m_nHighScore>PlayerRight.p_nTotalScore) return;
-			string sFile = SetName();
+			SetName();
 		}
 
 		private void ShowHighScore()
@@ -1197,8 +1197,7 @@ namespace FillItIn
 					int nL=sL.IndexOf(" ");
 					if(nL>0)
 					{
-						string nString = sL.Substring(0,nL);
-						m_nHighScore = System.Convert.ToInt32(nString);
+						m_nHighScore = System.Convert.ToInt32(sL.Substring(0,nL));
 					}
 				}
 			}
@@ -1356,9 +1355,8 @@ namespace FillItIn
 			}
 			else if(cDir=='D')
 			{
-				int nRealy=nYValue;
 				if(nYValue>Height-1-m_nSize) nSolution=m_nSize+nSolution;
-				int nDirChk = HowFarInThisDirection('D',nRealy,nXValue,0);
+				int nDirChk = HowFarInThisDirection('D',nYValue,nXValue,0);
 				if(nDirChk<nSolution) bTurn =true;
 				if(bQuickChange==1) bTurn = true;
 				if(bTurn)
@@ -1379,9 +1377,8 @@ namespace FillItIn
 			}
 			else if(cDir=='R')
 			{
-				int nCd=nXValue;
 				if(nXValue>Width-1-m_nSize) nSolution=m_nSize+nSolution;
-				int nDirChk = HowFarInThisDirection('R',nYValue,nCd,0);
+				int nDirChk = HowFarInThisDirection('R',nYValue,nXValue,0);
 				if(nDirChk<nSolution) bTurn =true;
 				if(bQuickChange==2) bTurn = true;
 				if(bTurn)
