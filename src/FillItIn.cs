@@ -1581,16 +1581,16 @@ namespace FillItIn
 			Pen dumBlue = new Pen(clrDmybBlue);
 			dumBlue.Width = 3;
 			g.DrawLine(dumBlue,m_nOldX, m_nOldY, e.X, e.Y);
-			float Y=(float)m_nOldY;
-			float X=(float)m_nOldX;
-			float NewX=(float)e.X;
-			float NewY=(float)e.Y;
+			float Y=m_nOldY;
+			float X=m_nOldX;
+			float NewX=e.X;
+			float NewY=e.Y;
 			if(NewX<X)
 			{
-				Y= (float)e.Y;
-				X= (float)e.X;
-				NewX=(float)m_nOldX;
-				NewY=(float)m_nOldY;
+				Y= e.Y;
+				X= e.X;
+				NewX=m_nOldX;
+				NewY=m_nOldY;
 			}
 			float diffY=NewY-Y;
 			float diffX=NewX-X;
@@ -1610,7 +1610,7 @@ namespace FillItIn
 				diffY *=-1;
 			}
 
-			for(  float diff = (float)X; diff < NewX; diff += diffX)
+			for(  float diff = X; diff < NewX; diff += diffX)
 			{
 				Y+=diffY;
 				if(diff>NewX) break;
