@@ -18,9 +18,9 @@ namespace FillItIn
 		public int p_nWins = 0;
 		public bool p_bPlayerStop = false;
 // Last direction key: 'U' 'D' 'L' 'R'
-		public char p_nLKP = ' ';
+		public char p_cLKP = ' ';
 		public int p_nX = 0;
 		public int p_nY = 0;
-		public int p_bQuickChange = 0;
+		public int p_nQuickChange = 0;
 	}
 }

@@ -678,7 +678,7 @@ namespace FillItIn
 					Player.p_Gphc.FillRectangle(new SolidBrush(Player.p_Clr),
 						Player.p_nX,Player.p_nY,m_nSize,m_nSize);
 				}	
-				if(AlreadyBeenHere(Player.p_nLKP,Player.p_nX,Player.p_nY)==true)
+				if(AlreadyBeenHere(Player.p_cLKP,Player.p_nX,Player.p_nY)==true)
 				{
 					if(m_nPlayers==1 && Player.p_PlayerNo == 1)
 					{
@@ -802,33 +802,33 @@ namespace FillItIn
 				if(nWks>1 || PlayerRight.p_bComp==true)
 				{
 					if(PlayerRight.p_bComp==true && PlayerRight.p_bPlayerStop==false)
-						PlayerRight.p_nLKP = CalculateComputersMove(PlayerRight ,PlayerRight.p_nLKP, 
-							ref PlayerRight.p_nY, ref PlayerRight.p_nX, ref PlayerRight.p_bQuickChange);
+						PlayerRight.p_cLKP = CalculateComputersMove(PlayerRight ,PlayerRight.p_cLKP, 
+							ref PlayerRight.p_nY, ref PlayerRight.p_nX, ref PlayerRight.p_nQuickChange);
 					if(PlayerLeft.p_bComp==true && PlayerLeft.p_bPlayerStop==false)
-						PlayerLeft.p_nLKP = CalculateComputersMove(PlayerLeft ,PlayerLeft.p_nLKP, 
-							ref PlayerLeft.p_nY, ref PlayerLeft.p_nX, ref PlayerLeft.p_bQuickChange);
+						PlayerLeft.p_cLKP = CalculateComputersMove(PlayerLeft ,PlayerLeft.p_cLKP, 
+							ref PlayerLeft.p_nY, ref PlayerLeft.p_nX, ref PlayerLeft.p_nQuickChange);
 					if(PlayerTop.p_bComp==true && PlayerTop.p_bPlayerStop==false)
-						PlayerTop.p_nLKP = CalculateComputersMove(PlayerTop ,PlayerTop.p_nLKP, 
-							ref PlayerTop.p_nY, ref PlayerTop.p_nX, ref PlayerTop.p_bQuickChange);
+						PlayerTop.p_cLKP = CalculateComputersMove(PlayerTop ,PlayerTop.p_cLKP, 
+							ref PlayerTop.p_nY, ref PlayerTop.p_nX, ref PlayerTop.p_nQuickChange);
 					if(PlayerBot.p_bComp==true && PlayerBot.p_bPlayerStop==false)
-						PlayerBot.p_nLKP = CalculateComputersMove(PlayerBot ,PlayerBot.p_nLKP, 
-							ref PlayerBot.p_nY, ref PlayerBot.p_nX, ref PlayerBot.p_bQuickChange);
+						PlayerBot.p_cLKP = CalculateComputersMove(PlayerBot ,PlayerBot.p_cLKP, 
+							ref PlayerBot.p_nY, ref PlayerBot.p_nX, ref PlayerBot.p_nQuickChange);
 				}
 			}
 			else if(PlayerRight.p_bPlayerStop==false && m_nPlayers==4 && PlayerLeft.p_bComp==false ||
 				PlayerRight.p_bPlayerStop==false || PlayerLeft.p_bComp==false && PlayerLeft.p_bPlayerStop==false)
 			{
 				if(PlayerLeft.p_bComp==true && PlayerLeft.p_bPlayerStop==false)
-					PlayerLeft.p_nLKP = CalculateComputersMove(PlayerLeft ,PlayerLeft.p_nLKP, 
-						ref PlayerLeft.p_nY, ref PlayerLeft.p_nX, ref PlayerLeft.p_bQuickChange);
+					PlayerLeft.p_cLKP = CalculateComputersMove(PlayerLeft ,PlayerLeft.p_cLKP, 
+						ref PlayerLeft.p_nY, ref PlayerLeft.p_nX, ref PlayerLeft.p_nQuickChange);
 				if(PlayerTop.p_bComp==true && PlayerTop.p_bPlayerStop==false)
-					PlayerTop.p_nLKP = CalculateComputersMove(PlayerTop ,PlayerTop.p_nLKP, 
-						ref PlayerTop.p_nY, ref PlayerTop.p_nX, ref PlayerTop.p_bQuickChange);
+					PlayerTop.p_cLKP = CalculateComputersMove(PlayerTop ,PlayerTop.p_cLKP, 
+						ref PlayerTop.p_nY, ref PlayerTop.p_nX, ref PlayerTop.p_nQuickChange);
 				if(PlayerBot.p_bComp==true && PlayerBot.p_bPlayerStop==false)
-					PlayerBot.p_nLKP = CalculateComputersMove(PlayerBot ,PlayerBot.p_nLKP, 
-						ref PlayerBot.p_nY, ref PlayerBot.p_nX, ref PlayerBot.p_bQuickChange);
+					PlayerBot.p_cLKP = CalculateComputersMove(PlayerBot ,PlayerBot.p_cLKP, 
+						ref PlayerBot.p_nY, ref PlayerBot.p_nX, ref PlayerBot.p_nQuickChange);
 			}
-			switch(PlayerRight.p_nLKP)
+			switch(PlayerRight.p_cLKP)
 			{
 				case 'R':
 					DrawRectRight(PlayerRight);
@@ -843,7 +843,7 @@ namespace FillItIn
 					DrawRectDown(PlayerRight);
 					break;
 			}
-			switch(PlayerLeft.p_nLKP)
+			switch(PlayerLeft.p_cLKP)
 			{
 				case 'R':
 					DrawRectRight(PlayerLeft);
@@ -860,7 +860,7 @@ namespace FillItIn
 			}
 			if(m_nPlayers>2)
 			{
-				switch(PlayerBot.p_nLKP)
+				switch(PlayerBot.p_cLKP)
 				{
 					case 'R':
 						DrawRectRight(PlayerBot);
@@ -875,7 +875,7 @@ namespace FillItIn
 						DrawRectDown(PlayerBot);
 						break;
 				}
-				switch(PlayerTop.p_nLKP)
+				switch(PlayerTop.p_cLKP)
 				{
 					case 'R':
 						DrawRectRight(PlayerTop);
@@ -969,36 +969,36 @@ namespace FillItIn
 			switch(nStart)
 			{
 				case 1:
-					PlayerRight.p_nLKP = 'L';
-					PlayerLeft.p_nLKP = 'R';
+					PlayerRight.p_cLKP = 'L';
+					PlayerLeft.p_cLKP = 'R';
 					break;
 				case 2:
-					PlayerRight.p_nLKP = 'D';
-					PlayerLeft.p_nLKP = 'D';
+					PlayerRight.p_cLKP = 'D';
+					PlayerLeft.p_cLKP = 'D';
 					break;
 				case 3:
-					PlayerRight.p_nLKP = 'U';
-					PlayerLeft.p_nLKP = 'D';
+					PlayerRight.p_cLKP = 'U';
+					PlayerLeft.p_cLKP = 'D';
 					break;
 				case 4:
-					PlayerRight.p_nLKP = 'U';
-					PlayerLeft.p_nLKP = 'U';
+					PlayerRight.p_cLKP = 'U';
+					PlayerLeft.p_cLKP = 'U';
 					break;
 				case 5:
-					PlayerRight.p_nLKP = 'L';
-					PlayerLeft.p_nLKP = 'R';
+					PlayerRight.p_cLKP = 'L';
+					PlayerLeft.p_cLKP = 'R';
 					break;
 				case 6:
-					PlayerRight.p_nLKP = 'R';
-					PlayerLeft.p_nLKP = 'L';
+					PlayerRight.p_cLKP = 'R';
+					PlayerLeft.p_cLKP = 'L';
 					break;
 				case 7:
-					PlayerRight.p_nLKP = 'D';
-					PlayerLeft.p_nLKP = 'U';
+					PlayerRight.p_cLKP = 'D';
+					PlayerLeft.p_cLKP = 'U';
 					break;
 				case 8:
-					PlayerRight.p_nLKP = 'R';
-					PlayerLeft.p_nLKP = 'L';
+					PlayerRight.p_cLKP = 'R';
+					PlayerLeft.p_cLKP = 'L';
 					break;
 			}
 			Focus();
@@ -1047,104 +1047,104 @@ namespace FillItIn
 				case 1:
 					PlayerRight.p_nX = (Right/2)+m_nSize;
 					PlayerRight.p_nY = Bottom/2;
-					PlayerRight.p_nLKP = 'R';
+					PlayerRight.p_cLKP = 'R';
 					PlayerLeft.p_nX = (Right/2)-m_nSize;
 					PlayerLeft.p_nY = Bottom/2;
-					PlayerLeft.p_nLKP = 'L';
+					PlayerLeft.p_cLKP = 'L';
 					PlayerTop.p_nX = Right/2;
 					PlayerTop.p_nY = (Bottom/2)-m_nSize;
-					PlayerTop.p_nLKP = 'U';
+					PlayerTop.p_cLKP = 'U';
 					PlayerBot.p_nX = Right/2;
 					PlayerBot.p_nY = (Bottom/2)+m_nSize;
-					PlayerBot.p_nLKP = 'D';
+					PlayerBot.p_cLKP = 'D';
 					break;
 				case 2:
 					PlayerRight.p_nX = Right - 120;
 					PlayerRight.p_nY = Bottom/2;
-					PlayerRight.p_nLKP = 'L';
+					PlayerRight.p_cLKP = 'L';
 					PlayerLeft.p_nX = 120;
 					PlayerLeft.p_nY = Bottom/2;
-					PlayerLeft.p_nLKP = 'R';
+					PlayerLeft.p_cLKP = 'R';
 					PlayerTop.p_nX = Right/2;
 					PlayerTop.p_nY = 80;
-					PlayerTop.p_nLKP = 'D';
+					PlayerTop.p_cLKP = 'D';
 					PlayerBot.p_nX = Right/2;
 					PlayerBot.p_nY = Bottom-80;
-					PlayerBot.p_nLKP = 'U';
+					PlayerBot.p_cLKP = 'U';
 					break;
 				case 3:
 					PlayerRight.p_nX = Right - 120;
 					PlayerRight.p_nY = Bottom/2;
-					PlayerRight.p_nLKP = ' ';
-					if(PlayerRight.p_bComp==true) PlayerRight.p_nLKP = 'L';
+					PlayerRight.p_cLKP = ' ';
+					if(PlayerRight.p_bComp==true) PlayerRight.p_cLKP = 'L';
 					PlayerLeft.p_nX = 120;
 					PlayerLeft.p_nY = Bottom/2;
-					PlayerLeft.p_nLKP = ' ';
-					if(PlayerLeft.p_bComp==true) PlayerLeft.p_nLKP = 'R';
+					PlayerLeft.p_cLKP = ' ';
+					if(PlayerLeft.p_bComp==true) PlayerLeft.p_cLKP = 'R';
 					PlayerTop.p_nX = Right/2;
 					PlayerTop.p_nY = 80;
-					PlayerTop.p_nLKP = ' ';
-					if(PlayerTop.p_bComp==true) PlayerTop.p_nLKP = 'D';
+					PlayerTop.p_cLKP = ' ';
+					if(PlayerTop.p_bComp==true) PlayerTop.p_cLKP = 'D';
 					PlayerBot.p_nX = Right/2;
 					PlayerBot.p_nY = Bottom-80;
-					PlayerBot.p_nLKP = ' ';
-					if(PlayerBot.p_bComp==true) PlayerBot.p_nLKP = 'U';
+					PlayerBot.p_cLKP = ' ';
+					if(PlayerBot.p_bComp==true) PlayerBot.p_cLKP = 'U';
 					break;
 				case 4:
 					PlayerRight.p_nX = Right - 120;
 					PlayerRight.p_nY = Bottom/2;
-					PlayerRight.p_nLKP = 'U';
+					PlayerRight.p_cLKP = 'U';
 					PlayerLeft.p_nX = 120;
 					PlayerLeft.p_nY = Bottom/2;
-					PlayerLeft.p_nLKP = 'D';
+					PlayerLeft.p_cLKP = 'D';
 					PlayerTop.p_nX = Right/2;
 					PlayerTop.p_nY = 80;
-					PlayerTop.p_nLKP = 'L';
+					PlayerTop.p_cLKP = 'L';
 					PlayerBot.p_nX = Right/2;
 					PlayerBot.p_nY = Bottom-80;
-					PlayerBot.p_nLKP = 'R';
+					PlayerBot.p_cLKP = 'R';
 					break;
 				case 5:
 					PlayerRight.p_nX = Right - 120;
 					PlayerRight.p_nY = Bottom/2;
-					PlayerRight.p_nLKP = 'D';
+					PlayerRight.p_cLKP = 'D';
 					PlayerLeft.p_nX = 120;
 					PlayerLeft.p_nY = Bottom/2;
-					PlayerLeft.p_nLKP = 'U';
+					PlayerLeft.p_cLKP = 'U';
 					PlayerTop.p_nX = Right/2;
 					PlayerTop.p_nY = 80;
-					PlayerTop.p_nLKP = 'R';
+					PlayerTop.p_cLKP = 'R';
 					PlayerBot.p_nX = Right/2;
 					PlayerBot.p_nY = Bottom-80;
-					PlayerBot.p_nLKP = 'L';
+					PlayerBot.p_cLKP = 'L';
 					break;
 				case 6:
 					PlayerRight.p_nX = Right - m_nSize;
 					PlayerRight.p_nY = 0;
-					PlayerRight.p_nLKP = 'D';
+					PlayerRight.p_cLKP = 'D';
 					PlayerLeft.p_nX = Left;
 					PlayerLeft.p_nY = Bottom-(m_nSize);
-					PlayerLeft.p_nLKP = 'U';
+					PlayerLeft.p_cLKP = 'U';
 					PlayerTop.p_nX = 0;
 					PlayerTop.p_nY = 0;
-					PlayerTop.p_nLKP = 'R';
+					PlayerTop.p_cLKP = 'R';
 					PlayerBot.p_nX = Right - m_nSize;
 					PlayerBot.p_nY = Bottom-(m_nSize);
-					PlayerBot.p_nLKP = 'L';
+					PlayerBot.p_cLKP = 'L';
 					break;
 				case 7:
 					PlayerRight.p_nX = Right - m_nSize;
 					PlayerRight.p_nY = 0;
-					PlayerRight.p_nLKP = 'L';
+					PlayerRight.p_cLKP = 'L';
 					PlayerLeft.p_nX = Left;
 					PlayerLeft.p_nY = Bottom-m_nSize;
-					PlayerLeft.p_nLKP = 'R';
+					PlayerLeft.p_cLKP = 'R';
 					PlayerTop.p_nX = 0;
 					PlayerTop.p_nY = 0;
-					PlayerTop.p_nLKP = 'D';
+					PlayerTop.p_cLKP = 'D';
 					PlayerBot.p_nX = Right - m_nSize;
 					PlayerBot.p_nY = Bottom-m_nSize;
-					PlayerBot.p_nLKP = 'U';
+					PlayerBot.p_cLKP = 'U';
 					break;
 			}
 			Focus();
@@ -1314,7 +1314,7 @@ namespace FillItIn
 		}
 
 		private char CalculateComputersMove(CPlayer Player, 
-			char cDir, ref int nYValue, ref int nXValue,ref int bQuickChange)
+			char cDir, ref int nYValue, ref int nXValue,ref int nQuickChange)
 		{
 			int nSolution = 9;
 			if(m_nSize<16) nSolution = m_nSize/2;
@@ -1324,20 +1324,20 @@ namespace FillItIn
 			{
 				int nDirChk = HowFarInThisDirection('U',nYValue,nXValue,0);
 				if(nDirChk<nSolution) bTurn =true;
-				if(bQuickChange==1) bTurn = true;
+				if(nQuickChange==1) bTurn = true;
 				if(bTurn)
 				{
-					if(bQuickChange==0)
+					if(nQuickChange==0)
 					{
-						if(randomGenerator.Next(1,6)==2) bQuickChange=1;
-						else bQuickChange=2;
+						if(randomGenerator.Next(1,6)==2) nQuickChange=1;
+						else nQuickChange=2;
 					}
 					else
 					{
 						int nWks = randomGenerator.Next(1,8);
-						if(nWks==2) bQuickChange = 1;
-						if(nWks==1) bQuickChange = 0;
-						if(nWks==3) bQuickChange = 2;
+						if(nWks==2) nQuickChange = 1;
+						if(nWks==1) nQuickChange = 0;
+						if(nWks==3) nQuickChange = 2;
 					}				
 					int nLeft = HowFarInThisDirection('L',nYValue,nXValue,0);
 					int nRight = HowFarInThisDirection('R',nYValue,nXValue,0);
@@ -1358,7 +1358,7 @@ namespace FillItIn
 				if(nYValue>Height-1-m_nSize) nSolution=m_nSize+nSolution;
 				int nDirChk = HowFarInThisDirection('D',nYValue,nXValue,0);
 				if(nDirChk<nSolution) bTurn =true;
-				if(bQuickChange==1) bTurn = true;
+				if(nQuickChange==1) bTurn = true;
 				if(bTurn)
 				{
 					int nLeft = HowFarInThisDirection('L',nYValue,nXValue,0);
@@ -1380,7 +1380,7 @@ namespace FillItIn
 				if(nXValue>Width-1-m_nSize) nSolution=m_nSize+nSolution;
 				int nDirChk = HowFarInThisDirection('R',nYValue,nXValue,0);
 				if(nDirChk<nSolution) bTurn =true;
-				if(bQuickChange==2) bTurn = true;
+				if(nQuickChange==2) bTurn = true;
 				if(bTurn)
 				{
 					int nUp = HowFarInThisDirection('U',nYValue,nXValue,0);
@@ -1401,13 +1401,13 @@ namespace FillItIn
 			{
 				int nDirChk = HowFarInThisDirection('L',nYValue,nXValue,0);
 				if(nDirChk<nSolution) bTurn =true;
-				if(bQuickChange==2) bTurn = true;
+				if(nQuickChange==2) bTurn = true;
 				if(bTurn)
 				{
 					int nWks = randomGenerator.Next(1,8);
-					if(nWks==2) bQuickChange = 1;
-					if(nWks==1) bQuickChange = 0;
-					if(nWks==3) bQuickChange = 2;
+					if(nWks==2) nQuickChange = 1;
+					if(nWks==1) nQuickChange = 0;
+					if(nWks==3) nQuickChange = 2;
 					int nUp = HowFarInThisDirection('U',nYValue,nXValue,0);
 					int nDown = HowFarInThisDirection('D',nYValue,nXValue,0);
 					if(nUp >m_nSize || nDown >m_nSize)
@@ -1508,29 +1508,29 @@ namespace FillItIn
 
 		private void GoDown(CPlayer Player)
 		{
-			if(Player.p_nLKP=='L' || Player.p_nLKP=='R') Player.p_nY += m_nSize-2;
-			Player.p_nLKP = 'D';
+			if(Player.p_cLKP=='L' || Player.p_cLKP=='R') Player.p_nY += m_nSize-2;
+			Player.p_cLKP = 'D';
 			if(PlayerLeft.p_bComp==false && PlayerTop.p_bComp==false) DrawRectDown(Player);
 		}
 
 		private void GoUp(CPlayer Player)
 		{
-			if(Player.p_nLKP=='R' || Player.p_nLKP=='L') Player.p_nY -= m_nSize-2;
-			Player.p_nLKP = 'U';
+			if(Player.p_cLKP=='R' || Player.p_cLKP=='L') Player.p_nY -= m_nSize-2;
+			Player.p_cLKP = 'U';
 			if(PlayerLeft.p_bComp==false && PlayerTop.p_bComp==false) DrawRectUp(Player);
 		}		
 
 		private void GoRight(CPlayer Player)
 		{
-			if(Player.p_nLKP=='D' || Player.p_nLKP=='U') Player.p_nX += m_nSize-2;
-			Player.p_nLKP = 'R';
+			if(Player.p_cLKP=='D' || Player.p_cLKP=='U') Player.p_nX += m_nSize-2;
+			Player.p_cLKP = 'R';
 			if(PlayerLeft.p_bComp==false && PlayerTop.p_bComp==false) DrawRectRight(Player);
 		}		
 
 		private void GoLeft(CPlayer Player)
 		{
-			if(Player.p_nLKP=='D' || Player.p_nLKP=='U') Player.p_nX -= m_nSize-2;
-			Player.p_nLKP = 'L';
+			if(Player.p_cLKP=='D' || Player.p_cLKP=='U') Player.p_nX -= m_nSize-2;
+			Player.p_cLKP = 'L';
 			if(PlayerLeft.p_bComp==false && PlayerTop.p_bComp==false) DrawRectLeft(Player);
 		}
 
