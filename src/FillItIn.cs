@@ -1451,19 +1451,19 @@ namespace FillItIn
 		private int HowFarInThisDirection(char cDirection, int nYCord, int nXCord, int nWidth)
 		{
 			if(nWidth==0) nWidth = m_nSize;
-			int nDirMult = 1;
-			if(cDirection=='D' || cDirection =='U') nDirMult=0;
-			if(cDirection =='L') nDirMult=-1;
-			int nLeftRight=1;
-			if(cDirection =='L' || cDirection =='R') nLeftRight=0;
-			if(cDirection=='U') nLeftRight=-1;
+			int nXStep = 1;
+			if(cDirection=='D' || cDirection =='U') nXStep=0;
+			if(cDirection =='L') nXStep=-1;
+			int nYStep=1;
+			if(cDirection =='L' || cDirection =='R') nYStep=0;
+			if(cDirection=='U') nYStep=-1;
 			if(cDirection =='R') nXCord+=nWidth;
 			if(cDirection =='D') nYCord+=nWidth;
 			int nStpCntr=0;
 			for(;nStpCntr<259;nStpCntr++)
 			{
-				nXCord+=nDirMult;
-				nYCord+=nLeftRight;
+				nXCord+=nXStep;
+				nYCord+=nYStep;
 				if(cDirection =='R' || cDirection=='L')
 				{
 					if(nXCord>Width-1 && cDirection =='R') nXCord=0;
