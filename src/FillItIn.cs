@@ -209,9 +209,9 @@ namespace FillItIn
 // Leave this for initial app start up
 			if(m_nPlayers==0)
 			{
-				Into bp=new Into();
-				bp.ShowDialog();
-				m_nPlayers = bp.nPlayers;
+				Into playersDialog=new Into();
+				playersDialog.ShowDialog();
+				m_nPlayers = playersDialog.nPlayers;
 // Defaults to 1 player if look and leave
 				if(m_nPlayers==0) m_nPlayers=1;
 // See how many players and set flags for computer playing
@@ -702,14 +702,14 @@ namespace FillItIn
 						else if(Player.p_PlayerNo==4) txtTopScore.BackColor = Color.Blue;
 						if(m_nPlayers>1)
 						{
-							string a1 = "Right # wins " + PlayerRight.p_nWins.ToString()+ " Total " +PlayerRight.p_nTotalScore.ToString();
-							txtRightScore.Text = a1;
-							a1 = "Left # wins " + PlayerLeft.p_nWins.ToString()+ " Total " +PlayerLeft.p_nTotalScore.ToString();
-							txtLeftScore.Text = a1;
-							a1 = "Top # wins " + PlayerTop.p_nWins.ToString()+ " Total " +PlayerTop.p_nTotalScore.ToString();
-							txtTopScore.Text = a1;
-							a1 = "Bottom # wins " + PlayerBot.p_nWins.ToString()+ " Total " +PlayerBot.p_nTotalScore.ToString();
-							txtBotScore.Text = a1;			
+							string strScore = "Right # wins " + PlayerRight.p_nWins.ToString()+ " Total " +PlayerRight.p_nTotalScore.ToString();
+							txtRightScore.Text = strScore;
+							strScore = "Left # wins " + PlayerLeft.p_nWins.ToString()+ " Total " +PlayerLeft.p_nTotalScore.ToString();
+							txtLeftScore.Text = strScore;
+							strScore = "Top # wins " + PlayerTop.p_nWins.ToString()+ " Total " +PlayerTop.p_nTotalScore.ToString();
+							txtTopScore.Text = strScore;
+							strScore = "Bottom # wins " + PlayerBot.p_nWins.ToString()+ " Total " +PlayerBot.p_nTotalScore.ToString();
+							txtBotScore.Text = strScore;			
 						}
 						End(false);
 						return;
@@ -727,14 +727,14 @@ namespace FillItIn
 			}
 			if(m_nPlayers>1)
 			{
-				string a1 = "Right # wins " + PlayerRight.p_nWins.ToString()+ " Total " +PlayerRight.p_nTotalScore.ToString();
-				txtRightScore.Text = a1;
-				a1 = "Left # wins " + PlayerLeft.p_nWins.ToString()+ " Total " +PlayerLeft.p_nTotalScore.ToString();
-				txtLeftScore.Text = a1;
-				a1 = "Top # wins " + PlayerTop.p_nWins.ToString()+ " Total " +PlayerTop.p_nTotalScore.ToString();
-				txtTopScore.Text = a1;
-				a1 = "Bottom # wins " + PlayerBot.p_nWins.ToString()+ " Total " +PlayerBot.p_nTotalScore.ToString();
-				txtBotScore.Text = a1;			
+				string strScore = "Right # wins " + PlayerRight.p_nWins.ToString()+ " Total " +PlayerRight.p_nTotalScore.ToString();
+				txtRightScore.Text = strScore;
+				strScore = "Left # wins " + PlayerLeft.p_nWins.ToString()+ " Total " +PlayerLeft.p_nTotalScore.ToString();
+				txtLeftScore.Text = strScore;
+				strScore = "Top # wins " + PlayerTop.p_nWins.ToString()+ " Total " +PlayerTop.p_nTotalScore.ToString();
+				txtTopScore.Text = strScore;
+				strScore = "Bottom # wins " + PlayerBot.p_nWins.ToString()+ " Total " +PlayerBot.p_nTotalScore.ToString();
+				txtBotScore.Text = strScore;			
 			}
 			else
 			{
@@ -1166,11 +1166,11 @@ namespace FillItIn
 
 		private string SetName()
 		{
-			HSName g = new HSName(); 
-			g.m_nNewScore = PlayerRight.p_nTotalScore;
-			g.bJustLooking = false;
-			g.ShowDialog();
-			return g.txtName.Text;
+			HSName hsDialog = new HSName(); 
+			hsDialog.m_nNewScore = PlayerRight.p_nTotalScore;
+			hsDialog.bJustLooking = false;
+			hsDialog.ShowDialog();
+			return hsDialog.txtName.Text;
 		}
 
 		private void SaveHighScore()
@@ -1569,18 +1569,18 @@ namespace FillItIn
 			}
 			Graphics g = CreateGraphics();			
 			int nRand = randomGenerator.Next(1,8);
-			Color clrDmybBlue = Color.SpringGreen;					
-			if(nRand==1) clrDmybBlue = Color.SkyBlue;				
-			if(nRand==2) clrDmybBlue = Color.Red;				
-			if(nRand==3) clrDmybBlue = Color.Turquoise;				
-			if(nRand==4) clrDmybBlue = Color.Violet;				
-			if(nRand==5) clrDmybBlue = Color.MediumOrchid;				
-			if(nRand==6) clrDmybBlue = Color.Orange;				
-			if(nRand==7) clrDmybBlue = Color.DeepPink;				
-			if(nRand==8) clrDmybBlue = Color.DarkOliveGreen;				
-			Pen dumBlue = new Pen(clrDmybBlue);
-			dumBlue.Width = 3;
-			g.DrawLine(dumBlue,m_nOldX, m_nOldY, e.X, e.Y);
+			Color clrMark = Color.SpringGreen;					
+			if(nRand==1) clrMark = Color.SkyBlue;				
+			if(nRand==2) clrMark = Color.Red;				
+			if(nRand==3) clrMark = Color.Turquoise;				
+			if(nRand==4) clrMark = Color.Violet;				
+			if(nRand==5) clrMark = Color.MediumOrchid;				
+			if(nRand==6) clrMark = Color.Orange;				
+			if(nRand==7) clrMark = Color.DeepPink;				
+			if(nRand==8) clrMark = Color.DarkOliveGreen;				
+			Pen penMark = new Pen(clrMark);
+			penMark.Width = 3;
+			g.DrawLine(penMark,m_nOldX, m_nOldY, e.X, e.Y);
 			float Y=m_nOldY;
 			float X=m_nOldX;
 			float NewX=e.X;
@@ -1629,18 +1629,18 @@ namespace FillItIn
 		{
 			Graphics g = CreateGraphics();			
 			int nRand = randomGenerator.Next(1,8);
-			Color clrDmybBlue = Color.SpringGreen;					
-			if(nRand==1) clrDmybBlue = Color.SkyBlue;				
-			if(nRand==2) clrDmybBlue = Color.Red;				
-			if(nRand==3) clrDmybBlue = Color.Turquoise;				
-			if(nRand==4) clrDmybBlue = Color.Violet;				
-			if(nRand==5) clrDmybBlue = Color.MediumOrchid;				
-			if(nRand==6) clrDmybBlue = Color.Orange;				
-			if(nRand==7) clrDmybBlue = Color.DeepPink;				
-			if(nRand==8) clrDmybBlue = Color.DarkOliveGreen;				
-			Pen dumBlue = new Pen(clrDmybBlue);
-			dumBlue.Width = 2;
-			g.DrawLine(dumBlue,OldX, OldY, NewX, NewY);
+			Color clrMark = Color.SpringGreen;					
+			if(nRand==1) clrMark = Color.SkyBlue;				
+			if(nRand==2) clrMark = Color.Red;				
+			if(nRand==3) clrMark = Color.Turquoise;				
+			if(nRand==4) clrMark = Color.Violet;				
+			if(nRand==5) clrMark = Color.MediumOrchid;				
+			if(nRand==6) clrMark = Color.Orange;				
+			if(nRand==7) clrMark = Color.DeepPink;				
+			if(nRand==8) clrMark = Color.DarkOliveGreen;				
+			Pen penMark = new Pen(clrMark);
+			penMark.Width = 2;
+			g.DrawLine(penMark,OldX, OldY, NewX, NewY);
 			if(NewY<OldY)
 			{
 				int nTemp = NewY;
@@ -1666,19 +1666,19 @@ namespace FillItIn
 			if(e.X > Right-3 || e.Y > Bottom-3 || e.Y<1 || e.X<1) return;
 			Graphics g = CreateGraphics();			
 			int nRand = randomGenerator.Next(1,8);
-			Color clrDmybBlue = Color.SpringGreen;					
-			if(nRand==1) clrDmybBlue = Color.SkyBlue;				
-			if(nRand==2) clrDmybBlue = Color.Red;				
-			if(nRand==3) clrDmybBlue = Color.Turquoise;				
-			if(nRand==4) clrDmybBlue = Color.Violet;				
-			if(nRand==5) clrDmybBlue = Color.MediumOrchid;				
-			if(nRand==6) clrDmybBlue = Color.Orange;				
-			if(nRand==7) clrDmybBlue = Color.DeepPink;				
-			if(nRand==8) clrDmybBlue = Color.DarkOliveGreen;				
+			Color clrMark = Color.SpringGreen;					
+			if(nRand==1) clrMark = Color.SkyBlue;				
+			if(nRand==2) clrMark = Color.Red;				
+			if(nRand==3) clrMark = Color.Turquoise;				
+			if(nRand==4) clrMark = Color.Violet;				
+			if(nRand==5) clrMark = Color.MediumOrchid;				
+			if(nRand==6) clrMark = Color.Orange;				
+			if(nRand==7) clrMark = Color.DeepPink;				
+			if(nRand==8) clrMark = Color.DarkOliveGreen;				
 			int nSze = randomGenerator.Next(8,28);
 			int X3 = e.X-(nSze/2) ;
 			int Y3 = e.Y-(nSze/2);
-			g.FillEllipse(new SolidBrush(clrDmybBlue),X3, Y3, nSze, nSze);
+			g.FillEllipse(new SolidBrush(clrMark),X3, Y3, nSze, nSze);
 			for(int nOffset=0;nOffset<(nSze/2);nOffset++)
 			{				
 				TurnOnCoordinate(e.X,e.Y+nOffset);
