@@ -18,7 +18,7 @@ namespace FillItIn
 		public int p_nWins = 0;
 		public bool p_bPlayerStop = false;
 // Last direction key: 'U' 'D' 'L' 'R'
-		public char p_cLKP = ' ';
+		public char p_nLKP = ' ';
 		public int p_nX = 0;
 		public int p_nY = 0;
 		public int p_nQuickChange = 0;

@@ -678,7 +678,7 @@ namespace FillItIn
 					Player.p_Gphc.FillRectangle(new SolidBrush(Player.p_Clr),
 						Player.p_nX,Player.p_nY,m_nSize,m_nSize);
 				}	
-				if(AlreadyBeenHere(Player.p_cLKP,Player.p_nX,Player.p_nY)==true)
+				if(AlreadyBeenHere(Player.p_nLKP,Player.p_nX,Player.p_nY)==true)
 				{
 					if(m_nPlayers==1 && Player.p_PlayerNo == 1)
 					{
@@ -802,16 +802,16 @@ namespace FillItIn
 				if(nWks>1 || PlayerRight.p_bComp==true)
 				{
 					if(PlayerRight.p_bComp==true && PlayerRight.p_bPlayerStop==false)
-						PlayerRight.p_cLKP = CalculateComputersMove(PlayerRight ,PlayerRight.p_cLKP, 
+						PlayerRight.p_nLKP = CalculateComputersMove(PlayerRight ,PlayerRight.p_nLKP, 
 							ref PlayerRight.p_nY, ref PlayerRight.p_nX, ref PlayerRight.p_nQuickChange);
 					if(PlayerLeft.p_bComp==true && PlayerLeft.p_bPlayerStop==false)
-						PlayerLeft.p_cLKP = CalculateComputersMove(PlayerLeft ,PlayerLeft.p_cLKP, 
+						PlayerLeft.p_nLKP = CalculateComputersMove(PlayerLeft ,PlayerLeft.p_nLKP, 
 							ref PlayerLeft.p_nY, ref PlayerLeft.p_nX, ref PlayerLeft.p_nQuickChange);
 					if(PlayerTop.p_bComp==true && PlayerTop.p_bPlayerStop==false)
-						PlayerTop.p_cLKP = CalculateComputersMove(PlayerTop ,PlayerTop.p_cLKP, 
+						PlayerTop.p_nLKP = CalculateComputersMove(PlayerTop ,PlayerTop.p_nLKP, 
 							ref PlayerTop.p_nY, ref PlayerTop.p_nX, ref PlayerTop.p_nQuickChange);
 					if(PlayerBot.p_bComp==true && PlayerBot.p_bPlayerStop==false)
-						PlayerBot.p_cLKP = CalculateComputersMove(PlayerBot ,PlayerBot.p_cLKP, 
+						PlayerBot.p_nLKP = CalculateComputersMove(PlayerBot ,PlayerBot.p_nLKP, 
 							ref PlayerBot.p_nY, ref PlayerBot.p_nX, ref PlayerBot.p_nQuickChange);
 				}
 			}
@@ -819,16 +819,16 @@ namespace FillItIn
 				PlayerRight.p_bPlayerStop==false || PlayerLeft.p_bComp==false && PlayerLeft.p_bPlayerStop==false)
 			{
 				if(PlayerLeft.p_bComp==true && PlayerLeft.p_bPlayerStop==false)
-					PlayerLeft.p_cLKP = CalculateComputersMove(PlayerLeft ,PlayerLeft.p_cLKP, 
+					PlayerLeft.p_nLKP = CalculateComputersMove(PlayerLeft ,PlayerLeft.p_nLKP, 
 						ref PlayerLeft.p_nY, ref PlayerLeft.p_nX, ref PlayerLeft.p_nQuickChange);
 				if(PlayerTop.p_bComp==true && PlayerTop.p_bPlayerStop==false)
-					PlayerTop.p_cLKP = CalculateComputersMove(PlayerTop ,PlayerTop.p_cLKP, 
+					PlayerTop.p_nLKP = CalculateComputersMove(PlayerTop ,PlayerTop.p_nLKP, 
 						ref PlayerTop.p_nY, ref PlayerTop.p_nX, ref PlayerTop.p_nQuickChange);
 				if(PlayerBot.p_bComp==true && PlayerBot.p_bPlayerStop==false)
-					PlayerBot.p_cLKP = CalculateComputersMove(PlayerBot ,PlayerBot.p_cLKP, 
+					PlayerBot.p_nLKP = CalculateComputersMove(PlayerBot ,PlayerBot.p_nLKP, 
 						ref PlayerBot.p_nY, ref PlayerBot.p_nX, ref PlayerBot.p_nQuickChange);
 			}
-			switch(PlayerRight.p_cLKP)
+			switch(PlayerRight.p_nLKP)
 			{
 				case 'R':
 					DrawRectRight(PlayerRight);
@@ -843,7 +843,7 @@ namespace FillItIn
 					DrawRectDown(PlayerRight);
 					break;
 			}
-			switch(PlayerLeft.p_cLKP)
+			switch(PlayerLeft.p_nLKP)
 			{
 				case 'R':
 					DrawRectRight(PlayerLeft);
@@ -860,7 +860,7 @@ namespace FillItIn
 			}
 			if(m_nPlayers>2)
 			{
-				switch(PlayerBot.p_cLKP)
+				switch(PlayerBot.p_nLKP)
 				{
 					case 'R':
 						DrawRectRight(PlayerBot);
@@ -875,7 +875,7 @@ namespace FillItIn
 						DrawRectDown(PlayerBot);
 						break;
 				}
-				switch(PlayerTop.p_cLKP)
+				switch(PlayerTop.p_nLKP)
 				{
 					case 'R':
 						DrawRectRight(PlayerTop);
@@ -969,36 +969,36 @@ namespace FillItIn
 			switch(nStart)
 			{
 				case 1:
-					PlayerRight.p_cLKP = 'L';
-					PlayerLeft.p_cLKP = 'R';
+					PlayerRight.p_nLKP = 'L';
+					PlayerLeft.p_nLKP = 'R';
 					break;
 				case 2:
-					PlayerRight.p_cLKP = 'D';
-					PlayerLeft.p_cLKP = 'D';
+					PlayerRight.p_nLKP = 'D';
+					PlayerLeft.p_nLKP = 'D';
 					break;
 				case 3:
-					PlayerRight.p_cLKP = 'U';
-					PlayerLeft.p_cLKP = 'D';
+					PlayerRight.p_nLKP = 'U';
+					PlayerLeft.p_nLKP = 'D';
 					break;
 				case 4:
-					PlayerRight.p_cLKP = 'U';
-					PlayerLeft.p_cLKP = 'U';
+					PlayerRight.p_nLKP = 'U';
+					PlayerLeft.p_nLKP = 'U';
 					break;
 				case 5:
-					PlayerRight.p_cLKP = 'L';
-					PlayerLeft.p_cLKP = 'R';
+					PlayerRight.p_nLKP = 'L';
+					PlayerLeft.p_nLKP = 'R';
 					break;
 				case 6:
-					PlayerRight.p_cLKP = 'R';
-					PlayerLeft.p_cLKP = 'L';
+					PlayerRight.p_nLKP = 'R';
+					PlayerLeft.p_nLKP = 'L';
 					break;
 				case 7:
-					PlayerRight.p_cLKP = 'D';
-					PlayerLeft.p_cLKP = 'U';
+					PlayerRight.p_nLKP = 'D';
+					PlayerLeft.p_nLKP = 'U';
 					break;
 				case 8:
-					PlayerRight.p_cLKP = 'R';
-					PlayerLeft.p_cLKP = 'L';
+					PlayerRight.p_nLKP = 'R';
+					PlayerLeft.p_nLKP = 'L';
 					break;
 			}
 			Focus();
@@ -1047,104 +1047,104 @@ namespace FillItIn
 				case 1:
 					PlayerRight.p_nX = (Right/2)+m_nSize;
 					PlayerRight.p_nY = Bottom/2;
-					PlayerRight.p_cLKP = 'R';
+					PlayerRight.p_nLKP = 'R';
 					PlayerLeft.p_nX = (Right/2)-m_nSize;
 					PlayerLeft.p_nY = Bottom/2;
-					PlayerLeft.p_cLKP = 'L';
+					PlayerLeft.p_nLKP = 'L';
 					PlayerTop.p_nX = Right/2;
 					PlayerTop.p_nY = (Bottom/2)-m_nSize;
-					PlayerTop.p_cLKP = 'U';
+					PlayerTop.p_nLKP = 'U';
 					PlayerBot.p_nX = Right/2;
 					PlayerBot.p_nY = (Bottom/2)+m_nSize;
-					PlayerBot.p_cLKP = 'D';
+					PlayerBot.p_nLKP = 'D';
 					break;
 				case 2:
 					PlayerRight.p_nX = Right - 120;
 					PlayerRight.p_nY = Bottom/2;
-					PlayerRight.p_cLKP = 'L';
+					PlayerRight.p_nLKP = 'L';
 					PlayerLeft.p_nX = 120;
 					PlayerLeft.p_nY = Bottom/2;
-					PlayerLeft.p_cLKP = 'R';
+					PlayerLeft.p_nLKP = 'R';
 					PlayerTop.p_nX = Right/2;
 					PlayerTop.p_nY = 80;
-					PlayerTop.p_cLKP = 'D';
+					PlayerTop.p_nLKP = 'D';
 					PlayerBot.p_nX = Right/2;
 					PlayerBot.p_nY = Bottom-80;
-					PlayerBot.p_cLKP = 'U';
+					PlayerBot.p_nLKP = 'U';
 					break;
 				case 3:
 					PlayerRight.p_nX = Right - 120;
 					PlayerRight.p_nY = Bottom/2;
-					PlayerRight.p_cLKP = ' ';
-					if(PlayerRight.p_bComp==true) PlayerRight.p_cLKP = 'L';
+					PlayerRight.p_nLKP = ' ';
+					if(PlayerRight.p_bComp==true) PlayerRight.p_nLKP = 'L';
 					PlayerLeft.p_nX = 120;
 					PlayerLeft.p_nY = Bottom/2;
-					PlayerLeft.p_cLKP = ' ';
-					if(PlayerLeft.p_bComp==true) PlayerLeft.p_cLKP = 'R';
+					PlayerLeft.p_nLKP = ' ';
+					if(PlayerLeft.p_bComp==true) PlayerLeft.p_nLKP = 'R';
 					PlayerTop.p_nX = Right/2;
 					PlayerTop.p_nY = 80;
-					PlayerTop.p_cLKP = ' ';
-					if(PlayerTop.p_bComp==true) PlayerTop.p_cLKP = 'D';
+					PlayerTop.p_nLKP = ' ';
+					if(PlayerTop.p_bComp==true) PlayerTop.p_nLKP = 'D';
 					PlayerBot.p_nX = Right/2;
 					PlayerBot.p_nY = Bottom-80;
-					PlayerBot.p_cLKP = ' ';
-					if(PlayerBot.p_bComp==true) PlayerBot.p_cLKP = 'U';
+					PlayerBot.p_nLKP = ' ';
+					if(PlayerBot.p_bComp==true) PlayerBot.p_nLKP = 'U';
 					break;
 				case 4:
 					PlayerRight.p_nX = Right - 120;
 					PlayerRight.p_nY = Bottom/2;
-					PlayerRight.p_cLKP = 'U';
+					PlayerRight.p_nLKP = 'U';
 					PlayerLeft.p_nX = 120;
 					PlayerLeft.p_nY = Bottom/2;
-					PlayerLeft.p_cLKP = 'D';
+					PlayerLeft.p_nLKP = 'D';
 					PlayerTop.p_nX = Right/2;
 					PlayerTop.p_nY = 80;
-					PlayerTop.p_cLKP = 'L';
+					PlayerTop.p_nLKP = 'L';
 					PlayerBot.p_nX = Right/2;
 					PlayerBot.p_nY = Bottom-80;
-					PlayerBot.p_cLKP = 'R';
+					PlayerBot.p_nLKP = 'R';
 					break;
 				case 5:
 					PlayerRight.p_nX = Right - 120;
 					PlayerRight.p_nY = Bottom/2;
-					PlayerRight.p_cLKP = 'D';
+					PlayerRight.p_nLKP = 'D';
 					PlayerLeft.p_nX = 120;
 					PlayerLeft.p_nY = Bottom/2;
-					PlayerLeft.p_cLKP = 'U';
+					PlayerLeft.p_nLKP = 'U';
 					PlayerTop.p_nX = Right/2;
 					PlayerTop.p_nY = 80;
-					PlayerTop.p_cLKP = 'R';
+					PlayerTop.p_nLKP = 'R';
 					PlayerBot.p_nX = Right/2;
 					PlayerBot.p_nY = Bottom-80;
-					PlayerBot.p_cLKP = 'L';
+					PlayerBot.p_nLKP = 'L';
 					break;
 				case 6:
 					PlayerRight.p_nX = Right - m_nSize;
 					PlayerRight.p_nY = 0;
-					PlayerRight.p_cLKP = 'D';
+					PlayerRight.p_nLKP = 'D';
 					PlayerLeft.p_nX = Left;
 					PlayerLeft.p_nY = Bottom-(m_nSize);
-					PlayerLeft.p_cLKP = 'U';
+					PlayerLeft.p_nLKP = 'U';
 					PlayerTop.p_nX = 0;
 					PlayerTop.p_nY = 0;
-					PlayerTop.p_cLKP = 'R';
+					PlayerTop.p_nLKP = 'R';
 					PlayerBot.p_nX = Right - m_nSize;
 					PlayerBot.p_nY = Bottom-(m_nSize);
-					PlayerBot.p_cLKP = 'L';
+					PlayerBot.p_nLKP = 'L';
 					break;
 				case 7:
 					PlayerRight.p_nX = Right - m_nSize;
 					PlayerRight.p_nY = 0;
-					PlayerRight.p_cLKP = 'L';
+					PlayerRight.p_nLKP = 'L';
 					PlayerLeft.p_nX = Left;
 					PlayerLeft.p_nY = Bottom-m_nSize;
-					PlayerLeft.p_cLKP = 'R';
+					PlayerLeft.p_nLKP = 'R';
 					PlayerTop.p_nX = 0;
 					PlayerTop.p_nY = 0;
-					PlayerTop.p_cLKP = 'D';
+					PlayerTop.p_nLKP = 'D';
 					PlayerBot.p_nX = Right - m_nSize;
 					PlayerBot.p_nY = Bottom-m_nSize;
-					PlayerBot.p_cLKP = 'U';
+					PlayerBot.p_nLKP = 'U';
 					break;
 			}
 			Focus();
@@ -1508,29 +1508,29 @@ namespace FillItIn
 
 		private void GoDown(CPlayer Player)
 		{
-			if(Player.p_cLKP=='L' || Player.p_cLKP=='R') Player.p_nY += m_nSize-2;
-			Player.p_cLKP = 'D';
+			if(Player.p_nLKP=='L' || Player.p_nLKP=='R') Player.p_nY += m_nSize-2;
+			Player.p_nLKP = 'D';
 			if(PlayerLeft.p_bComp==false && PlayerTop.p_bComp==false) DrawRectDown(Player);
 		}
 
 		private void GoUp(CPlayer Player)
 		{
-			if(Player.p_cLKP=='R' || Player.p_cLKP=='L') Player.p_nY -= m_nSize-2;
-			Player.p_cLKP = 'U';
+			if(Player.p_nLKP=='R' || Player.p_nLKP=='L') Player.p_nY -= m_nSize-2;
+			Player.p_nLKP = 'U';
 			if(PlayerLeft.p_bComp==false && PlayerTop.p_bComp==false) DrawRectUp(Player);
 		}		
 
 		private void GoRight(CPlayer Player)
 		{
-			if(Player.p_cLKP=='D' || Player.p_cLKP=='U') Player.p_nX += m_nSize-2;
-			Player.p_cLKP = 'R';
+			if(Player.p_nLKP=='D' || Player.p_nLKP=='U') Player.p_nX += m_nSize-2;
+			Player.p_nLKP = 'R';
 			if(PlayerLeft.p_bComp==false && PlayerTop.p_bComp==false) DrawRectRight(Player);
 		}		
 
 		private void GoLeft(CPlayer Player)
 		{
-			if(Player.p_cLKP=='D' || Player.p_cLKP=='U') Player.p_nX -= m_nSize-2;
-			Player.p_cLKP = 'L';
+			if(Player.p_nLKP=='D' || Player.p_nLKP=='U') Player.p_nX -= m_nSize-2;
+			Player.p_nLKP = 'L';
 			if(PlayerLeft.p_bComp==false && PlayerTop.p_bComp==false) DrawRectLeft(Player);
 		}
 

@@ -182,14 +182,14 @@ namespace FillItIn
 				Assert.False(g.Player("PlayerLeft").p_bComp || g.Player("PlayerRight").p_bComp);
 				Assert.True(((TextBox)g.Get("txtTopScore")).Visible && ((TextBox)g.Get("txtBotScore")).Visible);
 // The computers' keys steer nothing
-				char cTop = Top.p_cLKP;
-				char cBot = Bot.p_cLKP;
+				char cTop = Top.p_nLKP;
+				char cBot = Bot.p_nLKP;
 				g.Key(Keys.O);
 				g.Key(Keys.D0);
 				g.Key(Keys.N);
 				g.Key(Keys.J);
-				Assert.Equal(cTop, Top.p_cLKP);
-				Assert.Equal(cBot, Bot.p_cLKP);
+				Assert.Equal(cTop, Top.p_nLKP);
+				Assert.Equal(cBot, Bot.p_nLKP);
 				g.Player("PlayerLeft").p_bPlayerStop = true;
 				g.Player("PlayerRight").p_bPlayerStop = true;
 				Top.p_bPlayerStop = true;
@@ -252,20 +252,20 @@ namespace FillItIn
 				g.Start("btnFour");
 				CPlayer Top = g.Player("PlayerTop");
 				CPlayer Bot = g.Player("PlayerBot");
-				Top.p_cLKP = 'U';
-				Bot.p_cLKP = 'U';
+				Top.p_nLKP = 'U';
+				Bot.p_nLKP = 'U';
 				g.Key(Keys.F9);
 				Assert.False(g.TimerOn);
 				g.Key(Keys.O);
 				g.Key(Keys.N);
-				Assert.Equal('U', Top.p_cLKP);
-				Assert.Equal('U', Bot.p_cLKP);
+				Assert.Equal('U', Top.p_nLKP);
+				Assert.Equal('U', Bot.p_nLKP);
 				g.Key(Keys.F9);
 				Assert.True(g.TimerOn);
 				g.Key(Keys.O);
 				g.Key(Keys.N);
-				Assert.Equal('R', Top.p_cLKP);
-				Assert.Equal('L', Bot.p_cLKP);
+				Assert.Equal('R', Top.p_nLKP);
+				Assert.Equal('L', Bot.p_nLKP);
 				g.Key(Keys.Space);
 				Assert.False(g.TimerOn);
 				g.Key(Keys.Space);
@@ -322,14 +322,14 @@ namespace FillItIn
 				CPlayer Left = g.Player("PlayerLeft");
 				Left.p_nX = 300 - nSize - 1;
 				Left.p_nY = 250;
-				Left.p_cLKP = 'R';
+				Left.p_nLKP = 'R';
 				CPlayer Right = g.Player("PlayerRight");
-				Right.p_cLKP = ' ';
+				Right.p_nLKP = ' ';
 				g.Tick();
 				Assert.True(Left.p_bPlayerStop);
 				Right.p_nX = 600 - nSize - 2;
 				Right.p_nY = 600 - nSize/2;
-				Right.p_cLKP = 'R';
+				Right.p_nLKP = 'R';
 				g.Tick();
 				Assert.StartsWith("Cool, Continue?|Right Player Won", g.Box("Cool, Continue?"));
 			}
@@ -356,7 +356,7 @@ namespace FillItIn
 				CPlayer Right = g.Player("PlayerRight");
 				Right.p_nX = nWidth - (int)g.Get("m_nSize") - 1;
 				Right.p_nY = nHeight/2;
-				Right.p_cLKP = 'R';
+				Right.p_nLKP = 'R';
 				g.Tick();
 				Assert.True(Right.p_bPlayerStop);
 			}
